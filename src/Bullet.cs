@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class Bullet : MonoBehaviour
+{
+    public float tempoMax, velocidade;
+    public int dano;
+    private Rigidbody rb;
+    private float tp;
+    public AudioClip SE;
+    private AudioSource AS;
+
+    void Start()
+    {
+        tp = 0;
+        rb = gameObject.GetComponent<Rigidbody>();
+        AS = gameObject.GetComponent<AudioSource>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Velocity is set again every frame until tempoMax has passed, so drag or collisions
+        // cannot slow the bullet.
+        if(tp < tempoMax){
+            rb.velocity = transform.forward*velocidade;
+        }else{
+            Destroy(gameObject); 
+        }
+        tp+=Time.deltaTime;
+    }
+
+    void OnTriggerEnter(Collider col){
+        if(col.gameObject.tag == "Player"){
+            // Assumes objects tagged Player carry Controles and those tagged Enemy carry EnmLife.
+            col.gameObject.GetComponent<Controles>().vida-=dano;
+        }
+
+        if(col.gameObject.tag == "Enemy"){
+            col.gameObject.GetComponent<EnmLife>().Vida-=dano;
+        }
+
+        if(SE != null){
+            AS.clip = SE;
+            AS.Play();
+        }
+        
+        // The object is destroyed in the same call that starts its sound, so the impact clip may
+        // be cut off at once.
+        Destroy(gameObject);
+    }
+}

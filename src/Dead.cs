@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.Rendering;
+
+public class Dead : MonoBehaviour
+{
+    public string NomeCena;
+    private float tempo;
+    public GameObject TelaDeGameOver, MusicaDeGameOver;
+
+    void Update()
+    {
+        GameOver(GameObject.FindWithTag("Player").GetComponent<MovePlayer>().vida);
+    }
+
+    void GameOver(int vida){
+        if(vida<=0){
+            MusicaDeGameOver.SetActive(true);
+            // Looks BGM up by name every frame; once it is deactivated, Find can no longer see it.
+            GameObject.Find("BGM").SetActive(false);
+            if(tempo>2){
+                TelaDeGameOver.SetActive(true);
+                if(Input.GetKey("c")){
+                    SceneManager.LoadScene(NomeCena);
+                }
+            }
+            tempo += 1f*Time.deltaTime;
+        }
+    }
+
+    void OnCollisionEnter(Collision col){
+        if(col.transform.tag == "Player"){
+            // This one zeroes Controles life, while the game-over check reads MovePlayer.
+            col.gameObject.GetComponent<Controles>().vida = 0;
+        }else{
+            Destroy(col.gameObject);
+        }
+    }
+}

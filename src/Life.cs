@@ -1,0 +1,34 @@
+using UnityEngine;
+
+//Dá vida ao personagem
+
+public class Life : MonoBehaviour
+{
+    public float vel;
+    public int life;
+    public AudioClip SE;
+    private AudioSource AS;
+
+    // Update is called once per frame
+    void Update()
+    {
+        //gira
+        transform.Rotate(0,vel*Time.deltaTime, 0);
+        // The AudioSource is looked up again every frame, so it is only ready after one Update has
+        // run.
+        AS = gameObject.GetComponent<AudioSource>();
+    }
+
+    //Colisção com o player
+    void OnTriggerEnter(Collider col){
+        if(col.transform.tag == "Player"){
+            // Gives life to Controles, not MovePlayer.
+            col.GetComponent<Controles>().vida+=life;
+
+            AS.clip = SE;
+            AS.Play();
+
+            Destroy(gameObject);
+        }
+    }
+}
