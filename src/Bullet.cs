@@ -31,8 +31,8 @@ public class Bullet : MonoBehaviour
 
     void OnTriggerEnter(Collider col){
         if(col.gameObject.tag == "Player"){
-            // Assumes objects tagged Player carry Controles and those tagged Enemy carry EnmLife.
-            col.gameObject.GetComponent<Controles>().vida-=dano;
+            // Assumes objects tagged Player carry MovePlayer and those tagged Enemy carry EnmLife.
+            col.gameObject.GetComponent<MovePlayer>().vida-=dano;
         }
 
         if(col.gameObject.tag == "Enemy"){

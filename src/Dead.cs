@@ -16,8 +16,8 @@ public class Dead : MonoBehaviour
     void GameOver(int vida){
         if(vida<=0){
             MusicaDeGameOver.SetActive(true);
-            // Looks BGM up by name every frame; once it is deactivated, Find can no longer see it.
-            GameObject.Find("BGM").SetActive(false);
+            // Looks BGM up by name every frame; once it is deactivated, Find returns null and it is left off.
+            GameObject.Find("BGM")?.SetActive(false);
             if(tempo>2){
                 TelaDeGameOver.SetActive(true);
                 if(Input.GetKey("c")){
@@ -30,8 +30,7 @@ public class Dead : MonoBehaviour
 
     void OnCollisionEnter(Collision col){
         if(col.transform.tag == "Player"){
-            // This one zeroes Controles life, while the game-over check reads MovePlayer.
-            col.gameObject.GetComponent<Controles>().vida = 0;
+            col.gameObject.GetComponent<MovePlayer>().vida = 0;
         }else{
             Destroy(col.gameObject);
         }

@@ -71,12 +71,8 @@ public class EnemyAI : MonoBehaviour
                 if(tempo >= tempoMax){
                     Instantiate(arma[0], LocalDaArma.position, transform.rotation);
                     tempo = 0;
-                }
-                // SE must have at least three entries for a shooter.
-                AS.clip = SE[2];
-                // Exact float equality rarely holds after deltaTime sums, so this clip seldom
-                // plays.
-                if(tempo == tempoMax){
+                    // SE must have at least three entries for a shooter.
+                    AS.clip = SE[2];
                     AS.Play();
                 }
                 tempo += 1f*Time.deltaTime;
@@ -110,7 +106,7 @@ public class EnemyAI : MonoBehaviour
 
     void OnCollisionEnter(Collision col){
         if(col.transform.tag == "Player"){
-            col.gameObject.GetComponent<Controles>().vida-=dano;
+            col.gameObject.GetComponent<MovePlayer>().vida-=dano;
 
             // A player hit is checked against an empty SE array, but the Update code still reads
             // SE[1].

@@ -22,8 +22,7 @@ public class Life : MonoBehaviour
     //Colisção com o player
     void OnTriggerEnter(Collider col){
         if(col.transform.tag == "Player"){
-            // Gives life to Controles, not MovePlayer.
-            col.GetComponent<Controles>().vida+=life;
+            col.GetComponent<MovePlayer>().vida+=life;
 
             AS.clip = SE;
             AS.Play();
