@@ -43,6 +43,94 @@ public class Testes
         Assert.True(j.GetComponent<Rigidbody>().velocity.y < 0);
     }
 
+    [Fact]
+    public void StunHoldsThePlayerAndDeathLiftsItOutOfPlay()
+    {
+        var j = Fase.Jogador(0);
+        var cam = new GameObject("Main Camera").AddComponent<MyCam>();
+        cam.alvo = j.transform;
+        j.GetComponent<MovePlayer>().stun = true;
+        Rodar(20, "right");
+        Assert.Equal(0, j.transform.position.z);
+        Rodar(10, "right");
+        Assert.True(j.transform.position.z > 0);
+        j.GetComponent<MovePlayer>().vida = 0;
+        Rodar(5);
+        Assert.True(j.transform.position.y > 0.2f);
+        Assert.False(cam.enabled);
+        Assert.False(j.GetComponent<Collider>().enabled);
+    }
+
+    // Job 2
+    [Fact]
+    public void SecondControllerRunsJumpsSeesAheadHaltsAndDies()
+    {
+        var o = new GameObject("Controles");
+        o.transform.position = new Vector3(0, 1, 0);
+        o.AddComponent<CapsuleCollider>();
+        var rb = o.AddComponent<Rigidbody>();
+        o.AddComponent<MeshRenderer>();
+        var c = o.AddComponent<Controles>();
+        c.velocidade = 5;
+        Fase.Bloco("Parede", 20, 5, 40);
+        Rodar(10, "right");
+        Assert.True(c.inimigoProximo);
+        Rodar(1, "x");
+        Assert.Equal(16, rb.velocity.y);
+        Rodar(40, "right");
+        Assert.InRange(o.transform.position.z, 3.4f, 3.6f);
+        c.vida = 0;
+        Rodar(1);
+        Assert.False(o.GetComponent<MeshRenderer>().enabled);
+        Assert.True(rb.isKinematic);
+        Assert.False(o.GetComponent<Collider>().enabled);
+    }
+
+    // Job 3
+    [Fact]
+    public void CameraKeepsBehindAndAboveItsTarget()
+    {
+        var cam = new GameObject("Main Camera").AddComponent<MyCam>();
+        cam.alvo = new GameObject("Alvo").transform;
+        cam.alvo.position = new Vector3(0, 1, 3);
+        cam.dist = 10;
+        cam.alt = 2;
+        Rodar(1);
+        Assert.Equal(-7, cam.transform.position.z);
+        Assert.Equal(3, cam.transform.position.y);
+    }
+
+    // Job 4
+    [Fact]
+    public void QuestionBlockHitFromBelowShowsItsItemOnce()
+    {
+        Fase.Jogador(0);
+        var caixa = Fase.Bloco("Caixa", 3.5f, 0).AddComponent<Box>();
+        caixa.isBox = true;
+        caixa.item = new GameObject("Item");
+        caixa.item.SetActive(false);
+        caixa.mat = new Material();
+        var mr = caixa.gameObject.AddComponent<MeshRenderer>();
+        Rodar(30, "x");
+        Assert.Same(caixa.mat, mr.material);
+        Assert.True(caixa.item.activeSelf);
+        Assert.Null(caixa.gameObject.GetComponent<Box>());
+    }
+
+    [Fact]
+    public void BrickBreaksFromBelowButNotFromTheSide()
+    {
+        Fase.Jogador(0);
+        var lado = Fase.Bloco("Lado", 0.5f, 2);
+        lado.AddComponent<Box>();
+        var cima = Fase.Bloco("Cima", 4.5f, 1);
+        cima.AddComponent<Box>();
+        Rodar(20, "right");
+        Rodar(30, "x");
+        Assert.Contains(lado, Host.objects);
+        Assert.DoesNotContain(cima, Host.objects);
+    }
+
     // Job 5
     [Fact]
     public void BulletFliesForItsTimeAndHurtsThePlayer()
@@ -59,7 +147,33 @@ public class Testes
         Assert.DoesNotContain(longe, Host.objects);
     }
 
+    [Fact]
+    public void SilentBulletStillHurtsAnEnemyAndGoes()
+    {
+        var inimigo = Fase.Inimigo(1, 0);
+        var bala = GameObject.Instantiate(Fase.Bala(), new Vector3(0, 1, 3), Quaternion.Euler(0, 180, 0));
+        bala.GetComponent<Bullet>().SE = null;
+        Rodar(30);
+        Assert.Equal(0, inimigo.GetComponent<EnmLife>().Vida);
+        Assert.DoesNotContain(bala, Host.objects);
+        Assert.DoesNotContain("sound impacto", saida.ToString());
+    }
+
     // Job 6
+    [Fact]
+    public void EnemiesPatrolTurnAndJumpWithThePlayer()
+    {
+        var um = Fase.Inimigo(1, 0).transform;
+        var tres = Fase.Inimigo(3, 10);
+        Rodar(50);
+        Assert.True(um.position.z < -1);
+        Rodar(50);
+        float z = um.position.z;
+        Rodar(20);
+        Assert.True(um.position.z > z);
+        Rodar(1, "x");
+        Assert.Equal(3, tres.GetComponent<Rigidbody>().velocity.y);
+    }
     [Fact]
     public void ShooterTurnsToItsTargetAndFiresWithItsSound()
     {
@@ -89,6 +203,19 @@ public class Testes
         Assert.Contains("sound toque", saida.ToString());
     }
 
+    // Job 7
+    [Fact]
+    public void EnemyLifeStartsFullAndTheEnemyLeavesAtZero()
+    {
+        var vida = Fase.Inimigo(1, 0).GetComponent<EnmLife>();
+        vida.VidaMax = 3;
+        Rodar(1);
+        Assert.Equal(3, vida.Vida);
+        vida.Vida = 0;
+        Rodar(1);
+        Assert.False(vida.gameObject.activeSelf);
+    }
+
     // Job 8
     [Fact]
     public void LifePickupSpinsGivesLifeAndGoes()
@@ -106,6 +233,45 @@ public class Testes
         Assert.Equal(2, j.GetComponent<MovePlayer>().vida);
         Assert.Contains("sound vida", saida.ToString());
         Assert.DoesNotContain(vida, Host.objects);
+    }
+
+    // Job 9
+    [Fact]
+    public void PowerUpChangesLifeAndGoes()
+    {
+        var j = Fase.Jogador(0);
+        var item = Fase.Bloco("Cogumelo", 0.5f, 2, 0.8f, 0.8f, true);
+        item.AddComponent<PowerUp>().life = 2;
+        Rodar(15, "right");
+        Assert.Equal(3, j.GetComponent<MovePlayer>().vida);
+        Assert.DoesNotContain(item, Host.objects);
+    }
+
+    // Job 10
+    [Fact]
+    public void GameOverKillsThePlayerSwapsMusicShowsTheScreenAndRestarts()
+    {
+        Host.scenes["Fase"] = () => { };
+        var j = Fase.Jogador(0);
+        new GameObject("Main Camera").AddComponent<MyCam>().alvo = j.transform;
+        var g = Fase.Bloco("Buraco", 0.5f, 2).AddComponent<GameOver>();
+        g.NomeCena = "Fase";
+        g.MusicaDeFundo = new GameObject("Fundo");
+        g.TelaDeGameOver = new GameObject("Tela");
+        g.TelaDeGameOver.SetActive(false);
+        g.MusicaDeGameOver = new GameObject("Musica");
+        g.MusicaDeGameOver.SetActive(false);
+        var caixa = Fase.Bloco("Caixa", 1.6f, 2, 1, 1, false, true);
+        Rodar(10, "right");
+        Assert.Equal(0, j.GetComponent<MovePlayer>().vida);
+        Assert.DoesNotContain(caixa, Host.objects);
+        Assert.True(g.MusicaDeGameOver.activeSelf);
+        Assert.False(g.MusicaDeFundo.activeSelf);
+        Assert.False(g.TelaDeGameOver.activeSelf);
+        Rodar(110);
+        Assert.True(g.TelaDeGameOver.activeSelf);
+        Rodar(1, "c");
+        Assert.Contains("loaded Fase", saida.ToString());
     }
 
     // Job 11
@@ -131,5 +297,83 @@ public class Testes
         Assert.True(dead.TelaDeGameOver.activeSelf);
         Rodar(1, "c");
         Assert.Contains("loaded Fase", saida.ToString());
+    }
+
+    // Job 12
+    [Fact]
+    public void PoleTakesThePlayerToTheDoorAndEndsTheLevel()
+    {
+        Host.scenes["Mario"] = () => { };
+        var j = Fase.Jogador(0);
+        var pole = Fase.Bloco("Mastro", 5, 2, 10, 1, true).AddComponent<Pole>();
+        pole.player = j.transform;
+        pole.porta = new GameObject("Porta").transform;
+        pole.porta.position = new Vector3(0, 0, 5);
+        pole.Texto = new GameObject("Texto");
+        pole.Texto.AddComponent<Text>();
+        pole.Texto.SetActive(false);
+        pole.MusicaDeFundo = new GameObject("Fundo");
+        pole.MusicaDeConclusao = new GameObject("Conclusao");
+        pole.MusicaDeConclusao.SetActive(false);
+        Rodar(10, "right");
+        Rodar(60, "left");
+        Assert.InRange(j.transform.position.z, 5, 5.2f);
+        Assert.Equal("parado", j.GetComponent<Animation>().playing);
+        Assert.Contains("shown Texto: - Fase Concluída -", saida.ToString());
+        Assert.True(pole.MusicaDeConclusao.activeSelf);
+        Assert.False(pole.MusicaDeFundo.activeSelf);
+        Rodar(1, "c");
+        Assert.Contains("loaded Mario", saida.ToString());
+    }
+
+    // Job 13
+    [Fact]
+    public void ScenaryTriggerHidesTheListAndShowsItsOwn()
+    {
+        Fase.Jogador(0);
+        var a = Fase.Bloco("Troca", 1, 2, 2, 1, true).AddComponent<ShowScenary>();
+        a.cenarios = new[] { new GameObject("A").transform };
+        a.cenarioP = new GameObject("B").transform;
+        a.cenarioP.gameObject.SetActive(false);
+        Fase.Bloco("Troca2", 1, 5, 2, 1, true).AddComponent<ShowScenary>().cenarios = new[] { a.cenarioP };
+        Rodar(10, "right");
+        Assert.False(a.cenarios[0].gameObject.activeSelf);
+        Assert.True(a.cenarioP.gameObject.activeSelf);
+        Rodar(30, "right");
+        Assert.False(a.cenarioP.gameObject.activeSelf);
+    }
+
+    // Job 14
+    [Fact]
+    public void SpiderWalksAndTurnsBeforeAWall()
+    {
+        var aranha = Fase.Bloco("Aranha", 0.25f, 0, 0.5f, 0.8f, false, true).AddComponent<Spider>();
+        aranha.velocidade = 1;
+        Fase.Bloco("Cano", 0.5f, -1.5f);
+        Rodar(20);
+        Assert.True(aranha.transform.position.z < -0.3f);
+        Rodar(40);
+        Assert.True(aranha.MudarDirecao);
+        Assert.True(aranha.transform.position.z > 0);
+    }
+
+    [Fact]
+    public void SpiderIsStompedFromAboveAndStunsFromTheSide()
+    {
+        var j = Fase.Jogador(0);
+        var mp = j.GetComponent<MovePlayer>();
+        mp.vida = 3;
+        Fase.Bloco("Aranha", 0.25f, 1.5f, 0.5f, 0.8f, false, true).AddComponent<Spider>();
+        Rodar(8, "right");
+        Assert.True(mp.stun);
+        Assert.Equal(2, mp.vida);
+        var cima = Fase.Bloco("Aranha2", 0.25f, 10, 0.5f, 0.8f, false, true);
+        cima.AddComponent<Spider>();
+        j.transform.position = new Vector3(0, 0.6f, 10);
+        j.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+        Rodar(1);
+        Assert.Equal(6, j.GetComponent<Rigidbody>().velocity.y);
+        Assert.DoesNotContain(cima, Host.objects);
+        Assert.Equal(2, mp.vida);
     }
 }
