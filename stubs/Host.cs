@@ -62,8 +62,10 @@ public static class Host
         Input.Hold(new string[0]);
     }
 
-    static List<MonoBehaviour> Scripts() =>
-        objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(s => s.enabled).ToList();
+    static List<MonoBehaviour> Scripts() => Active<MonoBehaviour>().Where(s => s.enabled).ToList();
+
+    // The components of type T on active objects.
+    internal static IEnumerable<T> Active<T>() => objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToList();
 
     // The scripts' messages are private, so they are found by name; a fault in one is printed and
     // the frame goes on, as in the engine.

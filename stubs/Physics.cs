@@ -58,8 +58,7 @@ public static class Physics
 {
     internal static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
-    static List<Collider> Colliders() =>
-        Host.objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+    static List<Collider> Colliders() => Host.Active<Collider>().Where(c => c.enabled).ToList();
 
     public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(origin, direction, out _, maxDistance);
 
@@ -103,7 +102,7 @@ public static class Physics
     internal static void Step()
     {
         var all = Colliders();
-        foreach(var body in Host.objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<Rigidbody>()).ToList()){
+        foreach(var body in Host.Active<Rigidbody>()){
             if(body.isKinematic) continue;
             if(body.useGravity) body.velocity.y -= 9.81f * Time.deltaTime;
             body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
