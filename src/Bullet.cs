@@ -40,12 +40,10 @@ public class Bullet : MonoBehaviour
         }
 
         if(SE != null){
-            AS.clip = SE;
-            AS.Play();
+            // Played from an object of its own, so the bullet's going doesn't cut it off.
+            AudioSource.PlayClipAtPoint(SE, transform.position);
         }
         
-        // The object is destroyed in the same call that starts its sound, so the impact clip may
-        // be cut off at once.
         Destroy(gameObject);
     }
 }

@@ -29,12 +29,11 @@ public class EnemyAI : MonoBehaviour
         // presses x.
         TipoInimigo(tipoInimigo);
 
-        // This branch plays SE[1] every frame while dead or of type 0, so SE needs at least two
-        // entries.
+        // While dead or of type 0, SE[1] starts when SE holds it and it isn't already playing.
         if(gameObject.GetComponent<EnmLife>().Vida > 0 && tipoInimigo != 0){
             gameObject.SetActive(true);
         }
-        else{
+        else if(SE.Length > 1 && (AS.clip != SE[1] || !AS.isPlaying)){
             AS.clip = SE[1];
             AS.Play();
         }
@@ -108,8 +107,6 @@ public class EnemyAI : MonoBehaviour
         if(col.transform.tag == "Player"){
             col.gameObject.GetComponent<MovePlayer>().vida-=dano;
 
-            // A player hit is checked against an empty SE array, but the Update code still reads
-            // SE[1].
             if(SE.Length != 0){
                 AS.clip = SE[0];
                 AS.Play();

@@ -24,8 +24,7 @@ public class Life : MonoBehaviour
         if(col.transform.tag == "Player"){
             col.GetComponent<MovePlayer>().vida+=life;
 
-            AS.clip = SE;
-            AS.Play();
+            AudioSource.PlayClipAtPoint(SE, transform.position);
 
             Destroy(gameObject);
         }

@@ -28,9 +28,9 @@ public class Spider : MonoBehaviour
         }
 
         if(MudarDirecao == true){
-            rot.y = 0;
+            rot = Quaternion.Euler(0,0,0);
         }else{
-            rot.y = 180;
+            rot = Quaternion.Euler(0,180,0);
         }
         transform.rotation = rot;
     }
@@ -46,8 +46,8 @@ public class Spider : MonoBehaviour
                 //Puxado para trás pelo inimigo + tomada de dano
                 col.transform.GetComponent<MovePlayer>().stun = true;
                 col.transform.GetComponent<MovePlayer>().vida -= 1;
-                // The player is turned to face another way before the knockback, so
-                // transform.forward times -5 pushes it back.
+                // The spider faces 0 or 180, so its yaw times 180 is whole turns: the player keeps
+                // its heading, and transform.forward times -5 pushes it back.
                 col.transform.rotation = Quaternion.Euler(0,col.transform.eulerAngles.y - transform.eulerAngles.y*180,0);
                 col.rigidbody.velocity = col.transform.forward*-5+transform.up*1.5f;
             }

@@ -116,6 +116,17 @@ public class AudioSource : Component
         isPlaying = true;
         Host.Report("sound " + clip?.name);
     }
+
+    // Plays the clip from an object of its own, which the caller's going doesn't stop; clips here have
+    // no length, so it stays.
+    public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+    {
+        var o = new GameObject("One shot audio");
+        o.transform.position = position;
+        var s = o.AddComponent<AudioSource>();
+        s.clip = clip;
+        s.Play();
+    }
 }
 
 public class Animation : Component

@@ -142,6 +142,7 @@ public class Testes
         Assert.Equal(0, j.GetComponent<MovePlayer>().vida);
         Assert.Contains("sound impacto", saida.ToString());
         Assert.DoesNotContain(bala, Host.objects);
+        Assert.Contains(Host.objects, o => o.GetComponent<AudioSource>()?.isPlaying == true);
         Assert.Contains(longe, Host.objects);
         Rodar(120);
         Assert.DoesNotContain(longe, Host.objects);
@@ -165,6 +166,7 @@ public class Testes
     {
         var um = Fase.Inimigo(1, 0).transform;
         var tres = Fase.Inimigo(3, 10);
+        Fase.Inimigo(0, -15);
         Rodar(50);
         Assert.True(um.position.z < -1);
         Rodar(50);
@@ -173,6 +175,7 @@ public class Testes
         Assert.True(um.position.z > z);
         Rodar(1, "x");
         Assert.Equal(3, tres.GetComponent<Rigidbody>().velocity.y);
+        Assert.Single(saida.ToString().Split('\n'), l => l == "sound morte");
     }
     [Fact]
     public void ShooterTurnsToItsTargetAndFiresWithItsSound()
@@ -233,6 +236,7 @@ public class Testes
         Assert.Equal(2, j.GetComponent<MovePlayer>().vida);
         Assert.Contains("sound vida", saida.ToString());
         Assert.DoesNotContain(vida, Host.objects);
+        Assert.Contains(Host.objects, o => o.GetComponent<AudioSource>()?.isPlaying == true);
     }
 
     // Job 9
