@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the UI text, the scene loader, and a namespace two scripts name.
+// Stand-in for the Unity engine: the UI text and the scene loader.
 namespace UnityEngine.UI
 {
     public class Text : Component
@@ -14,6 +14,3 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName) { Host.sceneToLoad = sceneName; }
     }
 }
-
-// Named in a using by two scripts; they use nothing from it.
-namespace UnityEngine.Rendering { }
