@@ -26,7 +26,6 @@ public class Testes
         for(int i = 0; i < quadros; i++) Host.Frame(teclas);
     }
 
-    // Job 1
     [Fact]
     public void PlayerRunsAndJumpsOnlyFromTheGround()
     {
@@ -61,7 +60,6 @@ public class Testes
         Assert.False(j.GetComponent<Collider>().enabled);
     }
 
-    // Job 2
     [Fact]
     public void SecondControllerRunsJumpsSeesAheadHaltsAndDies()
     {
@@ -86,7 +84,6 @@ public class Testes
         Assert.False(o.GetComponent<Collider>().enabled);
     }
 
-    // Job 3
     [Fact]
     public void CameraKeepsBehindAndAboveItsTarget()
     {
@@ -100,7 +97,6 @@ public class Testes
         Assert.Equal(3, cam.transform.position.y);
     }
 
-    // Job 4
     [Fact]
     public void QuestionBlockHitFromBelowShowsItsItemOnce()
     {
@@ -131,7 +127,6 @@ public class Testes
         Assert.DoesNotContain(cima, Host.objects);
     }
 
-    // Job 5
     [Fact]
     public void BulletFliesForItsTimeAndHurtsThePlayer()
     {
@@ -160,7 +155,6 @@ public class Testes
         Assert.DoesNotContain("sound impacto", saida.ToString());
     }
 
-    // Job 6
     [Fact]
     public void EnemiesPatrolTurnAndJumpWithThePlayer()
     {
@@ -177,6 +171,7 @@ public class Testes
         Assert.Equal(3, tres.GetComponent<Rigidbody>().velocity.y);
         Assert.Single(saida.ToString().Split('\n'), l => l == "sound morte");
     }
+
     [Fact]
     public void ShooterTurnsToItsTargetAndFiresWithItsSound()
     {
@@ -206,7 +201,6 @@ public class Testes
         Assert.Contains("sound toque", saida.ToString());
     }
 
-    // Job 7
     [Fact]
     public void EnemyLifeStartsFullAndTheEnemyLeavesAtZero()
     {
@@ -219,7 +213,6 @@ public class Testes
         Assert.False(vida.gameObject.activeSelf);
     }
 
-    // Job 8
     [Fact]
     public void LifePickupSpinsGivesLifeAndGoes()
     {
@@ -239,7 +232,6 @@ public class Testes
         Assert.Contains(Host.objects, o => o.GetComponent<AudioSource>()?.isPlaying == true);
     }
 
-    // Job 9
     [Fact]
     public void PowerUpChangesLifeAndGoes()
     {
@@ -251,7 +243,6 @@ public class Testes
         Assert.DoesNotContain(item, Host.objects);
     }
 
-    // Job 10
     [Fact]
     public void GameOverKillsThePlayerSwapsMusicShowsTheScreenAndRestarts()
     {
@@ -278,7 +269,6 @@ public class Testes
         Assert.Contains("loaded Fase", saida.ToString());
     }
 
-    // Job 11
     [Fact]
     public void DeadKillsThePlayerSwapsMusicShowsTheScreenAndRestarts()
     {
@@ -303,7 +293,6 @@ public class Testes
         Assert.Contains("loaded Fase", saida.ToString());
     }
 
-    // Job 12
     [Fact]
     public void PoleTakesThePlayerToTheDoorAndEndsTheLevel()
     {
@@ -330,7 +319,6 @@ public class Testes
         Assert.Contains("loaded Mario", saida.ToString());
     }
 
-    // Job 13
     [Fact]
     public void ScenaryTriggerHidesTheListAndShowsItsOwn()
     {
@@ -347,7 +335,6 @@ public class Testes
         Assert.False(a.cenarioP.gameObject.activeSelf);
     }
 
-    // Job 14
     [Fact]
     public void SpiderWalksAndTurnsBeforeAWall()
     {
