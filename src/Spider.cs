@@ -17,7 +17,7 @@ public class Spider : MonoBehaviour
     void Update()
     {
 
-        Quaternion rot = transform.rotation;
+        Quaternion rot;
         
         // Turning happens only when something lies within 0.5 units ahead; that frame it flips
         // direction without moving.
