@@ -43,7 +43,6 @@ public static class Fase
         Bloco("Tijolo", 3.5f, 8).AddComponent<Box>();
 
         var vida = Bloco("Vida", 0.5f, 11, 0.8f, 0.8f, true);
-        vida.AddComponent<AudioSource>();
         var life = vida.AddComponent<Life>();
         life.vel = 90;
         life.life = 1;
@@ -147,7 +146,6 @@ public static class Fase
     {
         var b = Bloco("Bala", 0, 0, 0.2f, 0.2f, true, true);
         b.GetComponent<Rigidbody>().useGravity = false;
-        b.AddComponent<AudioSource>();
         var bala = b.AddComponent<Bullet>();
         bala.tempoMax = 3;
         bala.velocidade = 8;

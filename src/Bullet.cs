@@ -7,13 +7,11 @@ public class Bullet : MonoBehaviour
     private Rigidbody rb;
     private float tp;
     public AudioClip SE;
-    private AudioSource AS;
 
     void Start()
     {
         tp = 0;
         rb = gameObject.GetComponent<Rigidbody>();
-        AS = gameObject.GetComponent<AudioSource>();
     }
 
     // Update is called once per frame

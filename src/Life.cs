@@ -7,16 +7,12 @@ public class Life : MonoBehaviour
     public float vel;
     public int life;
     public AudioClip SE;
-    private AudioSource AS;
 
     // Update is called once per frame
     void Update()
     {
         //gira
         transform.Rotate(0,vel*Time.deltaTime, 0);
-        // The AudioSource is looked up again every frame, so it is only ready after one Update has
-        // run.
-        AS = gameObject.GetComponent<AudioSource>();
     }
 
     //Colisção com o player

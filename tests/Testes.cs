@@ -218,7 +218,6 @@ public class Testes
     {
         var j = Fase.Jogador(0);
         var vida = Fase.Bloco("Vida", 0.5f, 2, 0.8f, 0.8f, true);
-        vida.AddComponent<AudioSource>();
         var life = vida.AddComponent<Life>();
         life.vel = 90;
         life.life = 1;
